@@ -1,0 +1,7 @@
+/// <summary>
+/// Account types that can be used for sign-in.
+/// </summary>
+public enum EUserAccountType
+{
+	LEGOID,
+}
