@@ -496,6 +496,43 @@ public class StreamingVideo : MonoBehaviour
 		{
 			GUI.DrawTexture(containingBox, movieTexture);
 		}
+		
+		// The menu bar's rects are relative to the bar, and the bar's to the movie's box.
+		GUI.BeginGroup(containingBox);
+		GUI.BeginGroup(menuBarRect);
+		setGUIAlpha(menuBarAlpha);
+		GUI.DrawTexture(new Rect(0, 0, menuBarRect.width, menuBarRect.height), menuBackground);
+		setGUIAlpha(1f);
+		GUI.DrawTexture(progressBarRect, progressBar);
+		GUI.DrawTexture(progressBarShadowRect, progressBarDropShadow);
+		GUI.DrawTexture(playProgressBarRect, playProgressBar);
+		GUI.DrawTexture(playProgressBarShadowRect, playProgressDropShadow);
+		GUI.Label(timeTextRect, timeText, textStyle);
+		if(doShowVideoControls && movieTexture != null)
+		{
+			if(GUI.Button(playOrPauseButtonRect, movieTexture.isPlaying ? "Pause" : "Play"))
+			{
+				if(movieTexture.isPlaying)
+				{
+					movieTexture.Pause();
+					audio.Pause();
+				}
+				else
+				{
+					movieTexture.Play();
+					audio.Play();
+				}
+			}
+			if(GUI.Button(resetButtonRect, "Reset"))
+			{
+				movieTexture.Stop();
+				movieTexture.Play();
+				startTime = Time.realtimeSinceStartup;
+				doPlayAudioNextFrame = true;
+			}
+		}
+		GUI.EndGroup();
+		GUI.EndGroup();
 	}
 
 	

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of prefab that PrefabLabData stores.
+/// </summary>
+public enum PrefabLabObjectType
+{
+	Old
+}
