@@ -64,7 +64,8 @@ namespace UnityEngine
 				for (int i = 0; i < segments; i++)
 					size += ogg[p + 27 + i];
 				var packet = ogg.AsSpan(body, Math.Min(size, ogg.Length - body));
-				if ((ogg[p + 5] & 2) != 0 && packet.Length >= 42 && packet[0] == 0x80 && packet[1..].StartsWith("theora"u8))
+				bool firstPage = (ogg[p + 5] & 2) != 0 && packet.Length > 7;
+				if (firstPage && packet[0] == 0x80 && packet[1..].StartsWith("theora"u8))
 				{
 					theora = serial;
 					width = (int)ReadBigEndian(packet, 14, 3);
@@ -74,7 +75,7 @@ namespace UnityEngine
 					shift = (packet[40] & 3) << 3 | packet[41] >> 5;
 					isReadyToPlay = true;
 				}
-				else if ((ogg[p + 5] & 2) != 0 && packet.Length > 7 && packet[0] == 1 && packet[1..].StartsWith("vorbis"u8))
+				else if (firstPage && packet[0] == 1 && packet[1..].StartsWith("vorbis"u8))
 					audioClip = new AudioClip();
 				long position = BinaryPrimitives.ReadInt64LittleEndian(ogg.AsSpan(p + 6));
 				if (isReadyToPlay && serial == theora && position > 0)
