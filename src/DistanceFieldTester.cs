@@ -6,14 +6,19 @@ public class DistanceFieldTester : MonoBehaviour
 	
 	private float range = 2;
 	private float radius = 12;
+	private Texture2D tex;
+	private Texture2D debug;
 	
 	/// <summary>
-	/// Builds two new 32x32 textures every frame: the field and a greyscale view of it.
+	/// Builds two new 32x32 textures every frame, the field and a greyscale view of it, and
+	/// destroys the last frame's.
 	/// </summary>
 	void Update()
 	{
-		var tex = new Texture2D( 32, 32, TextureFormat.ARGB32, true );
-		var debug = new Texture2D( 32, 32, TextureFormat.ARGB32, true );
+		Destroy(tex);
+		Destroy(debug);
+		tex = new Texture2D( 32, 32, TextureFormat.ARGB32, true );
+		debug = new Texture2D( 32, 32, TextureFormat.ARGB32, true );
 		
 		gameObject.renderer.material.mainTexture = tex;
 		

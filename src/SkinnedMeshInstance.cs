@@ -69,4 +69,11 @@ public class SkinnedMeshInstance : MonoBehaviour
 		// apply combined meshes to the mesh
 		combinedMesh.CombineMeshes(combineInstances);
 	}
+	
+	void OnDestroy()
+	{
+		Destroy(combinedObject);
+		Destroy(combinedMesh);
+		Destroy(tempMesh);
+	}
 }

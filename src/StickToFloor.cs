@@ -54,8 +54,8 @@ public class StickToFloor : MonoBehaviour
 			_usToOriginDist = origin.y - this.transform.parent.position.y;
 		}
 		
-		// Unlike AllignToFloor, the ray length is fadeDistance alone, without the caster offset.
-		if(Physics.Raycast(origin, -Vector3.up, out hitInfo, fadeDistance, layerMask))
+		// The ray reaches fadeDistance below the parent, past the caster offset.
+		if(Physics.Raycast(origin, -Vector3.up, out hitInfo, fadeDistance + _usToOriginDist, layerMask))
 		{
 			Debug.DrawLine (origin, hitInfo.point, Color.green, 1);
 			
@@ -99,7 +99,7 @@ public class StickToFloor : MonoBehaviour
 		}
 		else 
 		{
-			// With no floor within fadeDistance, the shadow is hidden rather than left at its old
+			// With no floor within reach, the shadow is hidden rather than left at its old
 			// spot.
 			this.renderer.enabled = false;
 			Debug.DrawLine (origin, origin + -Vector3.up * 100, Color.red, 1);

@@ -25,6 +25,11 @@ public class SceneTests
 		Assert.InRange(blob.renderer.material.color.a, 0.01f, 0.99f);
 		Run.Frames(6, 8);
 		Assert.False(blob.renderer.enabled);
+		// With the default fadeDistance the ray still reaches the floor from the caster, 2.8 above the light.
+		Program.Load("floor");
+		Run.Find<StickToFloor>().fadeDistance = 1;
+		Run.Frames(1, 1);
+		Assert.True(Run.Find<StickToFloor>().renderer.enabled);
 	}
 
 	[Fact]
@@ -49,6 +54,7 @@ public class SceneTests
 		Assert.Equal((12 - MathF.Sqrt(149)) * 2 + 0.5f, field.GetPixel(23, 26).a, 3);
 		// The drag moves the slider to 1 and then 1.5; frame 3's Update uses the 1 that frame 2's OnGUI gave.
 		Assert.Contains("HorizontalSlider (x:25, y:25, width:100, height:30) 1.5", Run.Frames(2, 3));
+		Assert.True(field == null && grey == null);
 		field = (Texture2D)Run.Find<DistanceFieldTester>().renderer.sharedMaterial.mainTexture;
 		Assert.Equal((12 - MathF.Sqrt(149)) * 1 + 0.5f, field.GetPixel(23, 26).a, 3);
 	}

@@ -15,8 +15,11 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) => Gone(a) ? Gone(b) : (object)a == b;
 		public static bool operator !=(Object a, Object b) => !(a == b);
 
+		// As in the engine, destroying null does nothing.
 		public static void Destroy(Object o)
 		{
+			if ((object)o == null)
+				return;
 			o.destroyed = true;
 			if (o is Component c)
 				c.gameObject.components.Remove(c);
