@@ -127,8 +127,8 @@ public class StreamingVideo : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Clearing www here means Update would fail on www if the player stayed visible, but Update
-	/// returns early because hasMovie is false.
+	/// Also hides the player, which stops the movie and its sound and drops the texture, so the
+	/// next url shown replaces it.
 	/// </summary>
 	public void removeMovie()
 	{
@@ -137,6 +137,7 @@ public class StreamingVideo : MonoBehaviour
 		onMovieComplete = null;
 		isWaitingToPlay = false;
 		www = null;
+		setVisiblity(false);
 	}
 	
 	public void setBackgroundImage(Texture2D backgroundImage)
@@ -166,6 +167,7 @@ public class StreamingVideo : MonoBehaviour
 				movieTexture.Stop();
 				audio.Stop();
 				movieTexture = null;
+				isReadyToPlay = false;
 				playTime = 0;
 			}
 		}
@@ -269,11 +271,10 @@ public class StreamingVideo : MonoBehaviour
 			return;
 		}
 		
-		// This needs movieTexture to be set, because the layout reads its size.
-		setMoviePlayerAssetPositions();
-		
 		if(this.isReadyToPlay)
 		{
+			// This needs movieTexture to be set, because the layout reads its size.
+			setMoviePlayerAssetPositions();
 			playAudio(volume);
 			movieTexture.Play();
 			startTime = Time.realtimeSinceStartup;
@@ -314,10 +315,11 @@ public class StreamingVideo : MonoBehaviour
 		if(movieTexture == null)
 		{
 			// A download error also counts as completion, so callers receive the same callback for
-			// failure and for the end of the movie.
+			// failure and for the end of the movie. The player is hidden first, so it fires once.
 			if(www.error != null && www.error.Length > 0)
 			{
 				Debug.LogError("STREAMING VIDEO: Error downloading movie. Error message [" + www.error + "]");
+				isVisible = false;
 				if(onMovieComplete != null)
 				{
 					onMovieComplete();

@@ -51,6 +51,26 @@ public class VideoTests
 		string output = Run.Frames(1, 1);
 		Assert.Contains("Error downloading movie", output);
 		Assert.Contains("The movie has completed.", output);
+		Assert.DoesNotContain("The movie has completed.", Run.Frames(2, 3));
+	}
+
+	[Fact]
+	public void PlayMovieWaitsForTheDownloadAndARemovedMovieIsStoppedAndReplaced()
+	{
+		Program.Load("video", Movie);
+		var video = StreamingVideo.Instance;
+		video.playMovie();
+		Run.Frames(1, 3);
+		video.setVisiblity(false);
+		video.playMovie();
+		video.setVisiblity(true);
+		Assert.Contains("AudioSource.Play", Run.Frames(4, 4));
+		video.removeMovie();
+		Assert.False(video.audio.isPlaying);
+		video.setMovieUrl(Movie);
+		video.setVisiblity(true);
+		Assert.Contains("AudioSource.Play", Run.Frames(5, 5));
+		Assert.True(video.isPlaying);
 	}
 
 	[Fact]
