@@ -241,8 +241,8 @@ public class StreamingVideo : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Textures are rebuilt on every download start and the bars shrink to 1 pixel so that no stale
-	/// progress shows.
+	/// Textures are rebuilt on every download start, the last ones destroyed, and the bars shrink to
+	/// 1 pixel so that no stale progress shows.
 	/// </summary>
 	void startMovieDownload()
 	{
@@ -250,6 +250,11 @@ public class StreamingVideo : MonoBehaviour
 		isReadyToPlay = false;
 		tempMovieTexture = null;
 		
+		Destroy(menuBackground);
+		Destroy(progressBar);
+		Destroy(progressBarDropShadow);
+		Destroy(playProgressBar);
+		Destroy(playProgressDropShadow);
 		menuBackground = makeGradientTexture(new Color(0.1f, 0.1f, 0.1f), new Color(0.4f, 0.4f, 0.4f), true, 20);
 		progressBar = makePlainColourTexture(progressBarColour);
 		progressBarDropShadow = makePlainColourTexture(progressBarDropShadowColour);
