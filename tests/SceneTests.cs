@@ -25,7 +25,7 @@ public class SceneTests
 		Assert.InRange(blob.renderer.material.color.a, 0.01f, 0.99f);
 		Run.Frames(6, 8);
 		Assert.False(blob.renderer.enabled);
-		// With the default fadeDistance the ray still reaches the floor from the caster, 2.8 above the light.
+		// With fadeDistance 1 the ray still reaches the floor: it starts at the caster, 2.8 above the light.
 		Program.Load("floor");
 		Run.Find<StickToFloor>().fadeDistance = 1;
 		Run.Frames(1, 1);
