@@ -183,8 +183,8 @@ public class StreamingVideo : MonoBehaviour
 	/// </summary>
 	void calculateDisplayRect(MovieTexture texture)
 	{
-		float textureAspectRatio = (float)texture.width / (float)texture.height;
-		float screenAspectRatio = (float)Screen.width / (float)Screen.height;
+		float textureAspectRatio = (float)texture.width / texture.height;
+		float screenAspectRatio = (float)Screen.width / Screen.height;
 		
 		if(screenAspectRatio > textureAspectRatio)
 		{
@@ -481,9 +481,9 @@ public class StreamingVideo : MonoBehaviour
 		{
 			return "00:00";
 		}
-		int num = Mathf.FloorToInt(time / 60);
-		int num2 = Mathf.FloorToInt(time - ((float)num * 60f));
-		return ((num >= 10) ? (string.Empty + num) : ("0" + num)) + ":" + ((num2 >= 10) ? (string.Empty + num2) : ("0" + num2));
+		int minutes = Mathf.FloorToInt(time / 60);
+		int seconds = Mathf.FloorToInt(time - (minutes * 60f));
+		return ((minutes >= 10) ? (string.Empty + minutes) : ("0" + minutes)) + ":" + ((seconds >= 10) ? (string.Empty + seconds) : ("0" + seconds));
 	}
 
 	void OnGUI()
@@ -566,7 +566,7 @@ public class StreamingVideo : MonoBehaviour
 		Texture2D newTex = new Texture2D(isVerticalGradient?1:gradientPixelSize, isVerticalGradient?gradientPixelSize:1);
 		for(int i = 0; i < gradientPixelSize; i++)
 		{
-			newTex.SetPixel(isVerticalGradient?0:i, isVerticalGradient?i:0, Color.Lerp(startColour, endColour, (float)i/(float)gradientPixelSize));
+			newTex.SetPixel(isVerticalGradient?0:i, isVerticalGradient?i:0, Color.Lerp(startColour, endColour, (float)i/gradientPixelSize));
 		}
 		newTex.wrapMode = TextureWrapMode.Repeat;
 		newTex.Apply();
