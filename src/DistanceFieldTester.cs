@@ -27,11 +27,11 @@ public class DistanceFieldTester : MonoBehaviour
 			for( int x = 0; x < tex.width; ++x )
 			{
 				//-------- Radial Gradient
-				Vector2 pos = (Vector2)new Vector3( x - tex.height / 2, y - tex.height / 2 );				
+				Vector2 pos = new Vector2( x - tex.height / 2, y - tex.height / 2 );				
 				
-				float sqrMag = radius - pos.magnitude;
+				float edgeDistance = radius - pos.magnitude;
 				// Around 0.5 at the circle edge of radius 12. range sets how sharply it falls off.
-				float radialColor = Mathf.Clamp01( ( sqrMag ) * range + .5f );
+				float radialColor = Mathf.Clamp01( edgeDistance * range + .5f );
 				//-------------------------------
 				
 				//---- Cross Gradient
