@@ -65,7 +65,7 @@ public class ExampleAchievementSystemUsage : MonoBehaviour,	AchievementSystem.IA
 	
 	public void OnAchievementCompleted(string achievementName, Achievement achi)
 	{
-		Debug.Log("" + achievementName + " has been completed!");
+		Debug.Log(achievementName + " has been completed!");
 	}
 	
 	/// <summary>
